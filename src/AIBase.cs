@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using SwipeController;
+using static SwipeController;
 
 public class AIBase : MonoBehaviour {
 	public float Speed ;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SwipeController;
+using static SwipeController;
 public class AIChase : AIBase {
 	AISense sense ;
 	float nextTest ;

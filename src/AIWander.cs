@@ -1,5 +1,5 @@
 using UnityEngine;
-using SwipeController;
+using static SwipeController;
 public class AIWander : AIBase {
 	float nextRand ;
 	float nextTest ;

@@ -212,6 +212,22 @@ public class CubeSet : MonoBehaviour {
 
         return null;
     }
+    /// <summary>
+    /// Replaces the target by the prefab folder/result, turned by rotation about y and mirrored on
+    /// x when IsFold; the new name keeps main so the neighbours' rays still count it.
+    /// </summary>
     private void Apply(Transform target, CubeConfig cc) {
+        var prefab = Resources.Load<GameObject>(folder + "/" + cc.result);
+        var go = Instantiate(prefab) as GameObject;
+        go.name = main + " " + cc.result;
+        go.transform.SetParent(target.parent, false);
+        go.transform.position = target.position;
+        go.transform.rotation = Quaternion.Euler(0, cc.rotation, 0);
+        if (cc.IsFold) {
+            var scale = go.transform.localScale;
+            scale.x = -scale.x;
+            go.transform.localScale = scale;
+        }
+        DestroyImmediate(target.gameObject);
     }
 }

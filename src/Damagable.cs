@@ -29,6 +29,7 @@ public class Damagable : MonoBehaviour
 					Pool.DestroyPoolObject (other.gameObject);
 					other.GetComponent<PlayFxOnDead> ().Play (true);
 					coin.AddPoint (3, other.transform.position, other.GetComponent<PrefixData>().Prefix);
+					DoCollection1 (other.name);
 				} else if (power_up.state == CollectPowerUp.State.None) {
 					GameOver ();
 					DoCollection0 ();

@@ -151,6 +151,10 @@ public static class DogGame
 		bw.Close ();
 		fs.Close ();
 
+		//make sure that Data exist.
+		if (Data == null) {
+			Data = new Dictionary<string, string> ();
+		}
 		Data.Clear ();
 	}
 }

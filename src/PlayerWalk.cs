@@ -15,7 +15,7 @@ public class PlayerWalk : MonoBehaviour
 	private SwipeController.Direction current_direction = SwipeController.Direction.Forward;
 	/// <summary>
 	/// Indexed by the Direction enum cast to int, so its order must match that enum, with index 0
-	/// as the Null entry.
+	/// as the Failed entry.
 	/// </summary>
 	private Vector3[] convert_dir = new Vector3[] {
 		Vector3.zero,
@@ -46,7 +46,7 @@ public class PlayerWalk : MonoBehaviour
 	void OnSwipeEvent ()
 	{
 		curSwipe = swipe.GetLastSwipe;
-		if (curSwipe == SwipeController.Direction.Null)
+		if (curSwipe == SwipeController.Direction.Failed)
 			return;
 		StopCoroutine (swipe_update ());
 		StartCoroutine (swipe_update ());

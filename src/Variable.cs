@@ -106,8 +106,7 @@ public static class VariableExtension
 	/// <param name="b">Boolean variable</param>
 	public static string Enc (this bool b)
 	{
-		// True becomes a random value in 0..9998; it can be 0, which decodes as false.
-		return (b ? UnityEngine.Random.Range (0, 9999) : 0).Enc ();
+		return (b ? UnityEngine.Random.Range (1, 9999) : 0).Enc ();
 	}
 
 	/// <summary>

@@ -1,0 +1,61 @@
+// Stand-in for the Unity engine's WWW download: reads a file:// URL, or an http one through
+// HttpClient, and makes a Texture2D whose size comes from the PNG header.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW
+	{
+		readonly Task<byte[]> download;
+		Texture2D _texture;
+
+		public string url { get; private set; }
+
+		public WWW(string url)
+		{
+			this.url = url;
+			var uri = new Uri(url);
+			download = uri.IsFile ? File.ReadAllBytesAsync(uri.LocalPath) : new HttpClient().GetByteArrayAsync(uri);
+		}
+
+		public bool isDone { get { return download.IsCompleted; } }
+
+		public string error
+		{
+			get
+			{
+				if (!download.IsCompleted)
+					return null;
+				if (download.IsFaulted)
+					return download.Exception.InnerException.Message;
+				return IsPng(download.Result) ? null : "Not a PNG image";
+			}
+		}
+
+		static bool IsPng(byte[] b)
+		{
+			return b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
+		}
+
+		static int BigEndian(byte[] b, int at)
+		{
+			return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3];
+		}
+
+		/// <summary>
+		/// Width and height are read from the PNG's IHDR chunk.
+		/// </summary>
+		public Texture2D texture
+		{
+			get
+			{
+				if (_texture == null && isDone && error == null)
+					_texture = new Texture2D(BigEndian(download.Result, 16), BigEndian(download.Result, 20));
+				return _texture;
+			}
+		}
+	}
+}
