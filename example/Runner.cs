@@ -161,15 +161,24 @@ public static class Runner
 			for (Transform t = go.transform.parent; t != stop; t = t.parent)
 				depth++;
 			string line = new string(' ', depth * 2) + go.name + " " + go.transform.position;
+			float yaw = go.transform.rotation.eulerAngles.y;
+			if (Mathf.Abs(yaw) > 0.5f && Mathf.Abs(yaw - 360) > 0.5f)
+				line += " yaw " + Mathf.Round(yaw);
+			if (go.transform.localScale != Vector3.one)
+				line += " scale " + go.transform.localScale;
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				if (c is Text text)
 					line += text.enabled ? " text \"" + text.text + "\"" : " text off";
 				else if (c is Image image)
 					line += " image " + (image.sprite == null ? "none" : image.sprite.name) + " alpha " + image.alpha.ToString("0.00") + (image.enabled ? string.Empty : " off");
+				else if (c is Animator animator)
+					line += " anim " + animator.CurrentState;
 			}
 			output.WriteLine(line);
 		}
+		if (root != null)
+			return;
 		foreach (string gizmo in Host.Gizmos)
 			output.WriteLine("gizmo " + gizmo);
 	}

@@ -139,7 +139,7 @@ static class Scenes
 		GameObject main = Make("Main", canvas);
 
 		// Tutorial
-		TutorialScript tutorial = Make("Tutorial", canvas).AddComponent<TutorialScript>();
+		TutorialScript tutorial = Make("Tutorial Script", canvas).AddComponent<TutorialScript>();
 		GameObject panel = Hidden(Make("Tutorial Panel", canvas));
 		Button next = Click("Next", panel.transform, () => tutorial.ClickButton());
 		tutorial.refer = new TutorialScript.TS_refer
@@ -167,6 +167,7 @@ static class Scenes
 		collection.Root = Make("Grid", collectionPanel.transform).transform;
 		collection.Prefab = CollectionCell("Item");
 		collection.LockPrefab = CollectionCell("Locked Item");
+		Hidden(collection.LockPrefab.GetComponent<CollectionItem>().newItem);
 		collection.instanced = new List<CollectionItem>();
 		collection.unlockedButton = Click("Unlocked", collectionPanel.transform, () => collection.ClickUnlock()).GetComponent<Image>();
 		collection.lockedButton = Click("Locked", collectionPanel.transform, () => collection.ClickLock()).GetComponent<Image>();
@@ -189,8 +190,8 @@ static class Scenes
 		fb.tempScoreObj = rowObj;
 		fb.listFbObj = new List<FBLeaderObj>();
 		fb.TextLoading = Label("Loading", board.transform, "Loading...").gameObject;
-		fb.FacebookBtnLogin = Click("Login", board.transform, () => fb.Login()).gameObject;
 		GameObject notLogin = Make("Not Login", board.transform);
+		fb.FacebookBtnLogin = Click("Login", notLogin.transform, () => fb.Login()).gameObject;
 		notLogin.AddComponent<FbLeaderObjNotLogin>().scoreMe = Label("My Score", notLogin.transform);
 		fb.facebookNotLoginContent = notLogin;
 		GameObject logout = Make("Logout Button", board.transform);
@@ -395,7 +396,7 @@ static class Scenes
 		power.mediCharge = Make("Medi Charge", player.transform).AddComponent<ParticleSystem>();
 		power.mediBurst = Make("Medi Burst", player.transform).AddComponent<ParticleSystem>();
 
-		EffectPlayerPower fx = Make("FX", player.transform).AddComponent<EffectPlayerPower>();
+		EffectPlayerPower fx = power.FX = Make("FX", player.transform).AddComponent<EffectPlayerPower>();
 		fx.trail = Make("Trail", fx.transform);
 		fx.sphere = Make("Sphere", fx.transform);
 		fx.sphere.AddComponent<PowerSphereScript>().sphere = fx.sphere.AddComponent<Renderer>();

@@ -12,9 +12,9 @@ public static class DogGame
 
 	public static void Set (string name, string val)
 	{
-		//make sure that Data exist.
-		if (Data == null) {
-			Data = new Dictionary<string, string> ();
+		//make sure that Data exist and is loaded, as Get does.
+		if (Data == null || Data.Count == 0) {
+			Data = Load ();
 		}
 
 		//convert name to key in database.

@@ -18,7 +18,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			var uri = new Uri(url);
-			download = uri.IsFile ? File.ReadAllBytesAsync(uri.LocalPath) : new HttpClient().GetByteArrayAsync(uri);
+			download = uri.IsFile ? Task.Run(() => File.ReadAllBytes(uri.LocalPath)) : new HttpClient().GetByteArrayAsync(uri);
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }

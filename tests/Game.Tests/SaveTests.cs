@@ -1,24 +1,26 @@
-using System;
 using System.IO;
-using UnityEngine;
 using Xunit;
 
+[Collection("Save store")]
 public class SaveTests
 {
 	[Fact]
 	public void FlushedValueReadsBackAfterAFreshLoad()
 	{
-		string folder = Directory.CreateTempSubdirectory().FullName;
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		var variable = new GameObject("Variable").AddComponent<Variable>();
-		variable.keys = Array.ConvertAll(new[] { "QWERTYUIOP", "ASDFGHJKLZ", "XCVBNMqwer", "tyuiopasdf" }, n => new GameObject(n));
-		variable.key_names = Array.ConvertAll(new[] { "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789_", "kqmVHyvZta_FQiEl1w63SsXDCW9RNrbO27MohKYTJUp4ABfcnG5LxgI0edPzj8u" }, n => new GameObject(n));
-
-		DogGame.Set("high_score", 407.Enc());
-		DogGame.Flush();
-		DogGame.Data = null;
+		string folder = SaveFolder.With("high_score", 407);
 
 		Assert.Equal(407, DogGame.Get("high_score").DecInt());
 		Assert.True(File.Exists(Path.Combine(folder, "file.dat")));
+		Assert.Equal(9876, 9876.Enc().DecInt());
+	}
+
+	[Fact]
+	public void TestSceneClearsTheSave()
+	{
+		string save = SaveFolder.With("high_score", 5);
+		string output = Game.Run("Test", "wait 0.1\nsave high_score", save: save);
+
+		Assert.Equal(0, Game.Saved(output, "high_score"));
+		Assert.DoesNotContain("Exception", output);
 	}
 }
