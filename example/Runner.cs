@@ -27,7 +27,17 @@ public static class Runner
 		Start(scene);
 		string line;
 		while (!Host.QuitRequested && (line = commands.ReadLine()) != null)
-			Execute(line, output);
+		{
+			// As in Unity, an exception in a click or call is printed and play goes on.
+			try
+			{
+				Execute(line, output);
+			}
+			catch (Exception e)
+			{
+				output.WriteLine(e.InnerException ?? e);
+			}
+		}
 	}
 
 	static void Frames(int count)

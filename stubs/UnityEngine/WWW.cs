@@ -18,7 +18,15 @@ namespace UnityEngine
 		{
 			this.url = url;
 			var uri = new Uri(url);
-			download = uri.IsFile ? Task.Run(() => File.ReadAllBytes(uri.LocalPath)) : new HttpClient().GetByteArrayAsync(uri);
+			if (uri.IsFile)
+			{
+				download = new Task<byte[]>(() => File.ReadAllBytes(uri.LocalPath));
+				download.RunSynchronously();
+			}
+			else
+			{
+				download = new HttpClient().GetByteArrayAsync(uri);
+			}
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }

@@ -12,11 +12,25 @@ public class PlayTests
 	[Fact]
 	public void SwipeTurnsThePlayerAtACrossroad()
 	{
-		string output = Game.Run("2 Game", "wait 1.6\nswipe right\nwait 2\nshow Player");
+		string output = Game.Run("2 Game", "wait 1.6\nswipe right\nwait 0.1\nshow Flash\nwait 1.9\nshow Player");
 
+		Assert.Contains("Arrow Right (0.00, 0.00, 0.00) image none alpha 1.00", output);
+		Assert.Contains("Arrow Left (0.00, 0.00, 0.00) image none alpha 0.00", output);
 		Vector3 player = Game.Position(output, "Player");
 		Assert.Equal(4, player.z, 1);
 		Assert.True(player.x > 12, output);
+	}
+
+	[Fact]
+	public void MonkActsWhenTouchedThenLeavesTheRoad()
+	{
+		using (var game = new Game("2 Game", 1))
+		{
+			string touched = game.Type("wait 1.6\nswipe right\nwait 5.2\nswipe up\nwait 4.5\nshow Monk");
+			Assert.Contains("Model (20.00, 1.00, 13.00) yaw 180 anim Action01", touched);
+
+			Assert.Contains("no active object Monk", game.Type("wait 1.5\nshow Monk"));
+		}
 	}
 
 	[Fact]

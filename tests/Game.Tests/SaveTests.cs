@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [Collection("Save store")]
@@ -12,6 +13,16 @@ public class SaveTests
 		Assert.Equal(407, DogGame.Get("high_score").DecInt());
 		Assert.True(File.Exists(Path.Combine(folder, "file.dat")));
 		Assert.Equal(9876, 9876.Enc().DecInt());
+	}
+
+	[Fact]
+	public void TrueStaysTrueWhenTheFirstDrawWouldBeZero()
+	{
+		SaveFolder.With();
+		int seed = Enumerable.Range(0, int.MaxValue).First(s => new System.Random(s).Next(0, 9999) == 0);
+		UnityEngine.Random.InitState(seed);
+
+		Assert.True(true.Enc().DecBool());
 	}
 
 	[Fact]
