@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 
-public enum HttpMethod { GET, POST, DELETE }
+public enum HttpMethod { GET, POST }
 
 public delegate void FacebookDelegate(FBResult result);
 

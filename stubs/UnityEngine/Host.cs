@@ -22,7 +22,6 @@ namespace UnityEngine
 		/// </summary>
 		public static Action<string> SceneBuilder;
 		public static bool QuitRequested;
-		public static string SceneName;
 		public static int FrameCount;
 
 		/// <summary>
@@ -64,7 +63,6 @@ namespace UnityEngine
 					DestroyNow(root);
 			}
 			FlushDestroys();
-			SceneName = name;
 			pending = new List<Component>();
 			try
 			{
@@ -413,9 +411,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
-	public enum KeyCode { None = 0, Escape = 27, A = 97 }
+	public enum KeyCode { Escape = 27, A = 97 }
 
 	public struct Touch
 	{
@@ -514,14 +512,6 @@ namespace UnityEngine
 			var prefs = System.IO.File.Exists(File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(File)) : new Dictionary<string, string>();
 			prefs[key] = value;
 			System.IO.File.WriteAllText(File, JsonSerializer.Serialize(prefs));
-		}
-
-		public static string GetString(string key)
-		{
-			if (!System.IO.File.Exists(File))
-				return string.Empty;
-			var prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(File));
-			return prefs.TryGetValue(key, out string value) ? value : string.Empty;
 		}
 	}
 

@@ -259,8 +259,6 @@ namespace UnityEngine
 		}
 
 		internal override bool IsEnabled { get { return _enabled; } }
-
-		public bool isActiveAndEnabled { get { return _enabled && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -12,11 +12,8 @@ namespace UnityEngine
 		readonly Task<byte[]> download;
 		Texture2D _texture;
 
-		public string url { get; private set; }
-
 		public WWW(string url)
 		{
-			this.url = url;
 			var uri = new Uri(url);
 			if (uri.IsFile)
 			{
