@@ -391,7 +391,7 @@ namespace UnityEngine
 			{
 				string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 				if (string.IsNullOrEmpty(path))
-					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "dog-game");
+					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-save");
 				Directory.CreateDirectory(path);
 				return path;
 			}

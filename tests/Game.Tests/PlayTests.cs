@@ -82,11 +82,11 @@ public class PlayTests
 	[Fact]
 	public void PowerUp2DoublesTheSpeed()
 	{
-		string output = Game.Run("2 Game", "wait 3.5\nshow Player\nwait 1\nshow Player", 4);
+		System.Func<string, float> walked = output => Game.Position(output, "Player", 1).z - Game.Position(output, "Player").z;
+		float normal = walked(Game.Run("2 Game", "wait 0.5\nshow Player\nwait 1\nshow Player", 1));
+		float powered = walked(Game.Run("2 Game", "wait 3.5\nshow Player\nwait 1\nshow Player", 4));
 
-		float normal = Game.Position(Game.Run("2 Game", "wait 0.5\nshow Player\nwait 1\nshow Player", 1), "Player", 1).z - 1;
-		float walked = Game.Position(output, "Player", 1).z - Game.Position(output, "Player").z;
-		Assert.True(walked > 1.7f * normal, walked + " against " + normal);
+		Assert.True(powered > 1.7f * normal, powered + " against " + normal);
 	}
 
 	[Fact]
