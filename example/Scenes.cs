@@ -8,8 +8,15 @@ using UnityEngine.UI;
 /// Builds each scene in code, as its scene file would: the game's own components with their fields
 /// set, and the prefabs they load or pool. Art is left out: no meshes, blank sprites.
 /// </summary>
-static class Scenes
+public static class Scenes
 {
+	/// <summary>
+	/// The save store's alphabets: the names of Variable's key objects, the same in every scene so
+	/// saves stay readable.
+	/// </summary>
+	public static readonly string[] Keys = { "QWERTYUIOP", "ASDFGHJKLZ", "XCVBNMqwer", "tyuiopasdf" };
+	public static readonly string[] KeyNames = { "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789_", "kqmVHyvZta_FQiEl1w63SsXDCW9RNrbO27MohKYTJUp4ABfcnG5LxgI0edPzj8u" };
+
 	public static void Build(string scene)
 	{
 		Common();
@@ -103,16 +110,13 @@ static class Scenes
 	// ---- every scene ----
 
 	/// <summary>
-	/// The save store's alphabets (the names of Variable's key objects) and the prefabs in
-	/// Resources. The names are the same in every scene, so saves stay readable.
+	/// The save store's Variable object and the prefabs in Resources.
 	/// </summary>
 	static void Common()
 	{
 		Variable v = new GameObject("Variable").AddComponent<Variable>();
-		string[] keys = { "QWERTYUIOP", "ASDFGHJKLZ", "XCVBNMqwer", "tyuiopasdf" };
-		string[] names = { "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789_", "kqmVHyvZta_FQiEl1w63SsXDCW9RNrbO27MohKYTJUp4ABfcnG5LxgI0edPzj8u" };
-		v.keys = Array.ConvertAll(keys, k => Make(k, v.transform));
-		v.key_names = Array.ConvertAll(names, k => Make(k, v.transform));
+		v.keys = Array.ConvertAll(Keys, k => Make(k, v.transform));
+		v.key_names = Array.ConvertAll(KeyNames, k => Make(k, v.transform));
 
 		GameObject root = Prefab("Achievement Popup Root");
 		Resources.Add("Achievement Popup Root", root);

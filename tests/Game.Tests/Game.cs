@@ -74,15 +74,15 @@ sealed class Game : IDisposable
 }
 
 /// <summary>
-/// Writes a save folder through the game's own store, with the alphabets the scenes name.
+/// Writes a save folder through the game's own store, with the scenes' alphabets.
 /// </summary>
 static class SaveFolder
 {
 	static SaveFolder()
 	{
 		var variable = new GameObject("Variable").AddComponent<Variable>();
-		variable.keys = Array.ConvertAll(new[] { "QWERTYUIOP", "ASDFGHJKLZ", "XCVBNMqwer", "tyuiopasdf" }, n => new GameObject(n));
-		variable.key_names = Array.ConvertAll(new[] { "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789_", "kqmVHyvZta_FQiEl1w63SsXDCW9RNrbO27MohKYTJUp4ABfcnG5LxgI0edPzj8u" }, n => new GameObject(n));
+		variable.keys = Array.ConvertAll(Scenes.Keys, n => new GameObject(n));
+		variable.key_names = Array.ConvertAll(Scenes.KeyNames, n => new GameObject(n));
 	}
 
 	/// <summary>
