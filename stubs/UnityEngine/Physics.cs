@@ -153,25 +153,24 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step()
 		{
-			Collider[] live = Live(~0).ToArray();
-			var bounds = new Dictionary<Collider, (Vector3, Vector3)>();
+			IEnumerable<Collider> live = Live(~0);
+			var shape = new Dictionary<Collider, (Vector3 min, Vector3 max, Rigidbody body)>();
 			foreach (Collider c in live)
 			{
 				c.GetBounds(out Vector3 min, out Vector3 max);
-				bounds[c] = (min, max);
+				shape[c] = (min, max, c.attachedRigidbody);
 			}
 			var now = new HashSet<(Collider, Collider)>();
 			foreach (Collider a in live)
 			{
-				Rigidbody body = a.attachedRigidbody;
+				(Vector3 amin, Vector3 amax, Rigidbody body) = shape[a];
 				if (body == null)
 					continue;
-				(Vector3 amin, Vector3 amax) = bounds[a];
 				foreach (Collider b in live)
 				{
-					if (a == b || (!a.isTrigger && !b.isTrigger) || b.attachedRigidbody == body)
+					(Vector3 bmin, Vector3 bmax, Rigidbody other) = shape[b];
+					if (a == b || (!a.isTrigger && !b.isTrigger) || other == body)
 						continue;
-					(Vector3 bmin, Vector3 bmax) = bounds[b];
 					if (amin.x < bmax.x && amax.x > bmin.x && amin.y < bmax.y && amax.y > bmin.y && amin.z < bmax.z && amax.z > bmin.z)
 						now.Add(a.id < b.id ? (a, b) : (b, a));
 				}
