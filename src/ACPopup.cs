@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Queues unlock pop-ups and shows them one at a time; isAnimating stays true until the shown item
-/// calls RecheckPlease.
+/// calls RecheckPlease, or until its root goes with a scene change.
 /// </summary>
 public class ACPopup {
     static List<int> _list;
@@ -26,7 +26,7 @@ public class ACPopup {
         }
         _list.Add(id);
 
-        if (!isAnimating)
+        if (!isAnimating || root == null)
             Animate();
     }
 

@@ -22,6 +22,7 @@ public class CollectPowerUp : MonoBehaviour
 
 	private float _current;
 	private float _current2;
+	private IEnumerator _countdown, _countdown2;
 
 	/// <summary>
 	/// Hashes are compared against the current animator state's short name, so they must match the
@@ -111,11 +112,12 @@ public class CollectPowerUp : MonoBehaviour
 		if (other.CompareTag ("Power Up")) {
 			// power up 0
 			if (other.name == "Power Up 1") {
-				// StopCoroutine with a fresh enumerator does not stop the running one, so a second
-				// pickup starts another countdown; resetting _current on entry is what actually
-				// extends the effect.
-				StopCoroutine (UpdatePowerUp ());
-				StartCoroutine (UpdatePowerUp ());
+				// The running countdown is stopped before a new one starts, so a second pickup
+				// gives the full duration again.
+				if (_countdown != null)
+					StopCoroutine (_countdown);
+				_countdown = UpdatePowerUp ();
+				StartCoroutine (_countdown);
 				// animation
 				animator.SetTrigger("ACTION 1");
 				StartCoroutine (UpdateAnimation1());
@@ -124,8 +126,10 @@ public class CollectPowerUp : MonoBehaviour
 
 			// power up 1
 			else if (other.name == "Power Up 2") {
-				StopCoroutine (UpdatePowerUp2 ());
-				StartCoroutine (UpdatePowerUp2 ());
+				if (_countdown2 != null)
+					StopCoroutine (_countdown2);
+				_countdown2 = UpdatePowerUp2 ();
+				StartCoroutine (_countdown2);
 				// animation
 				animator.SetTrigger("ACTION 2");
 				StartCoroutine (UpdateAnimation2());

@@ -32,6 +32,7 @@ public class MasterGame : MonoBehaviour {
 	}
 	public void GameOver () {
 		IsGameOver = true ;
+		player.GetComponent<PlayerWalk>().Pause() ;
 		StartCoroutine(OpenResult()) ;
 	}
 	IEnumerator OpenResult () {

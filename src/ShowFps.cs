@@ -17,7 +17,7 @@ public class ShowFPS: MonoBehaviour
     {
         // Moves a tenth toward each frame's rate; starting at zero, the readout climbs over early
         // frames.
-        average = Mathf.Lerp(average, 1f / Time.deltaTime, 0.1f);
+        average = Mathf.Lerp(average, 1f / Time.unscaledDeltaTime, 0.1f);
 
         text.text = average.ToString("0.0");
     }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's WWW download: reads a file:// URL, or an http one through
-// HttpClient, and makes a Texture2D whose size comes from the PNG header.
+// HttpClient, at once so piped commands cannot outrun it, and makes a Texture2D whose size comes
+// from the PNG header.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -15,15 +16,9 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			var uri = new Uri(url);
-			if (uri.IsFile)
-			{
-				download = new Task<byte[]>(() => File.ReadAllBytes(uri.LocalPath));
-				download.RunSynchronously();
-			}
-			else
-			{
-				download = new HttpClient().GetByteArrayAsync(uri);
-			}
+			download = new Task<byte[]>(() => uri.IsFile ? File.ReadAllBytes(uri.LocalPath)
+				: new HttpClient().GetByteArrayAsync(uri).GetAwaiter().GetResult());
+			download.RunSynchronously();
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 /// <summary>
@@ -118,10 +120,16 @@ public class MenuTests
 	[Fact]
 	public void NoticeButtonAppearsWithTheImageAndOpensIt()
 	{
-		string png = Path.Combine(Game.NewFolder(), "notice.png");
 		byte[] header = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 2, 128, 0, 0, 1, 224 };
-		File.WriteAllBytes(png, header);
-		string output = Game.Run("1 Main Menu", "wait 0.2\nclick Notice\nwait 0.1\nshow Notice Canvas", env: ("NOTICE_URL", "file://" + png));
+		var port = new TcpListener(IPAddress.Loopback, 0);
+		port.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+		port.Stop();
+		using var server = new HttpListener();
+		server.Prefixes.Add(url);
+		server.Start();
+		server.GetContextAsync().ContinueWith(t => { t.Result.Response.OutputStream.Write(header); t.Result.Response.Close(); });
+		string output = Game.Run("1 Main Menu", "wait 0.2\nclick Notice\nwait 0.1\nshow Notice Canvas", env: ("NOTICE_URL", url + "notice.png"));
 
 		Assert.DoesNotContain("no active button", output);
 		Assert.Contains("Notice Image (0.00, 0.00, 0.00) image sprite 640x480", output);

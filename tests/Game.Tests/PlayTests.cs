@@ -42,6 +42,9 @@ public class PlayTests
 		Assert.Contains("text \"Collect 1 coin in one run\"", output);
 		Assert.Equal(1, Game.Saved(output, "total_coin"));
 		Assert.True(Game.Saved(output, "52026_unlocked") > 0);
+
+		string afterCutPopup = Game.Run("2 Game", "wait 0.2\nclick Pause\nclick Menu\nwait 0.1\nload 2 Game\nwait 0.7\nshow Achievement Popup Root(Clone)", 36);
+		Assert.Contains("text \"Collect 1 coin in one run\"", afterCutPopup);
 	}
 
 	[Fact]
@@ -49,9 +52,11 @@ public class PlayTests
 	{
 		string save = Game.NewFolder();
 		string best = Game.Run("2 Game", "wait 25\nshow Result Panel", 6, save);
-		string lower = Game.Run("2 Game", "wait 25\nshow Result Panel\nsave play_count\nsave dead_by_monster\nsave high_score", 3, save);
+		string lower = Game.Run("2 Game", "wait 1.7\nswipe left\nwait 5.5\nswipe up\nwait 0.4\nshow Player\nwait 2.4\nshow Player\nshow Result Panel\nsave play_count\nsave dead_by_monster\nsave high_score", 36, save);
 
 		Assert.Contains("Score (0.00, 0.00, 0.00) text \"6\"", best);
+		Assert.Contains("anim Dead", lower);
+		Assert.Equal(Game.Position(lower, "Player"), Game.Position(lower, "Player", 1));
 		Assert.Contains("timeScale 0", lower);
 		Assert.Contains("  Score (0.00, 0.00, 0.00) text \"2\"", lower);
 		Assert.Contains("High Score (0.00, 0.00, 0.00) text \"6\"", lower);
@@ -80,13 +85,16 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void PowerUp2DoublesTheSpeed()
+	public void PowerUp2DoublesTheSpeedAndASecondPickupRenewsIt()
 	{
-		System.Func<string, float> walked = output => Game.Position(output, "Player", 1).z - Game.Position(output, "Player").z;
+		System.Func<string, float> walked = output => (Game.Position(output, "Player", 1) - Game.Position(output, "Player")).magnitude;
 		float normal = walked(Game.Run("2 Game", "wait 0.5\nshow Player\nwait 1\nshow Player", 1));
 		float powered = walked(Game.Run("2 Game", "wait 3.5\nshow Player\nwait 1\nshow Player", 4));
+		// Seed 34 picks power-up 2 at 1.5 s and again at 6.5 s; 7 s of play after the second it still runs.
+		float renewed = walked(Game.Run("2 Game", "wait 10\nswipe right\nwait 2.5\nswipe down\nwait 1\nshow Player\nwait 1\nshow Player", 34));
 
 		Assert.True(powered > 1.7f * normal, powered + " against " + normal);
+		Assert.True(renewed > 1.7f * normal, renewed + " against " + normal);
 	}
 
 	[Fact]
@@ -111,8 +119,9 @@ public class PlayTests
 	{
 		using (var game = new Game("2 Game", 1))
 		{
-			string early = game.Type("wait 1\nclick Pause\nshow Pause Panel\nwait 1\nshow Player\nwait 1\nshow Player\nsave PauseCount\nsave 68867_unlocked");
+			string early = game.Type("wait 1\nclick Pause\nshow Pause Panel\nwait 1\nshow Player\nwait 1\nshow Player\nshow FPS\nsave PauseCount\nsave 68867_unlocked");
 			Assert.Contains("Pause Panel", early);
+			Assert.Matches("FPS .* text \"[1-9]", early);
 			Assert.Equal(Game.Position(early, "Player"), Game.Position(early, "Player", 1));
 			Assert.Equal(0, Game.Saved(early, "PauseCount"));
 			Assert.True(Game.Saved(early, "68867_unlocked") > 0);
