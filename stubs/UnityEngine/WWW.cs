@@ -4,36 +4,35 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
 	public class WWW
 	{
-		readonly Task<byte[]> download;
+		readonly byte[] data;
+		readonly string failure;
 		Texture2D _texture;
 
 		public WWW(string url)
 		{
 			var uri = new Uri(url);
-			download = new Task<byte[]>(() => uri.IsFile ? File.ReadAllBytes(uri.LocalPath)
-				: new HttpClient().GetByteArrayAsync(uri).GetAwaiter().GetResult());
-			download.RunSynchronously();
-		}
-
-		public bool isDone { get { return download.IsCompleted; } }
-
-		public string error
-		{
-			get
+			try
 			{
-				if (!download.IsCompleted)
-					return null;
-				if (download.IsFaulted)
-					return download.Exception.InnerException.Message;
-				return IsPng(download.Result) ? null : "Not a PNG image";
+				data = uri.IsFile ? File.ReadAllBytes(uri.LocalPath)
+					: new HttpClient().GetByteArrayAsync(uri).GetAwaiter().GetResult();
+			}
+			catch (Exception e)
+			{
+				failure = e.Message;
 			}
 		}
+
+		/// <summary>
+		/// The download ends in the constructor.
+		/// </summary>
+		public bool isDone { get { return true; } }
+
+		public string error { get { return failure ?? (IsPng(data) ? null : "Not a PNG image"); } }
 
 		static bool IsPng(byte[] b)
 		{
@@ -52,8 +51,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (_texture == null && isDone && error == null)
-					_texture = new Texture2D(BigEndian(download.Result, 16), BigEndian(download.Result, 20));
+				if (_texture == null && error == null)
+					_texture = new Texture2D(BigEndian(data, 16), BigEndian(data, 20));
 				return _texture;
 			}
 		}
