@@ -25,7 +25,7 @@ public static class Scenes
 			case "1 Main Menu": MainMenu(); break;
 			case "2 Game": Game(); break;
 			case "Editor": Editor(); break;
-			case "Test": new GameObject("Test").AddComponent<Test>(); break;
+			case "Test": new GameObject("Test").AddComponent<Test>().isDeletePlayerpref = true; break;
 			default: throw new ArgumentException("No scene named " + scene);
 		}
 	}

@@ -9,6 +9,7 @@ public class AutoAnimator : MonoBehaviour {
 		{
 			anim = GetComponentInChildren<Animator>() ;
 		}
+		prev_position = transform.position ;
 	}
 	void FixedUpdate()
 	{

@@ -49,8 +49,8 @@ public class CollectCoin : MonoBehaviour {
 			for(int i = 0 ; i < cdb_count.Count ;i++)
 			{
 				// Count is compared after the coin is added, so the 1 threshold fires on the first
-				// coin.
-				if(Count == cdb_count[i])
+				// coin; at least rather than equals, as a kill's 3 points may pass a threshold.
+				if(Count >= cdb_count[i])
 				{
 					if(!CollectionDataBase.GetItem(cdb_id[i]).IsUnlocked)
 					{

@@ -31,11 +31,14 @@ public class CollectionScript : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Opening always resets to the unlocked view and rebuilds the grid from current unlock state.
+	/// Opening always resets to the unlocked view and its tab, and rebuilds the grid from current
+	/// unlock state.
 	/// </summary>
 	public void Open () {
         this.gameObject.SetActive(true);
         state = State.UnlockedView;
+        unlockedButton.sprite = selectedSprite;
+        lockedButton.sprite = unSelectedSprite;
         if (instanced == null)
         {
             instanced = new List<CollectionItem>();

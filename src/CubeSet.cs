@@ -123,7 +123,7 @@ public class CubeSet : MonoBehaviour {
     }
     /// <summary>
     /// The target is reshaped first, then each matching neighbour, because their patterns now
-    /// include the target. Only direct neighbours are revisited.
+    /// include the target. Only direct neighbours are revisited; one that matches no rule stays.
     /// </summary>
     public virtual void TestRay(Transform target) {
         var pp = TestSideRay(target);
@@ -132,30 +132,34 @@ public class CubeSet : MonoBehaviour {
             var next = pp.test(pp.cols2, main);
             if (next != null) {
                 var pp_ns = TestSideRay(next.transform);
-                Apply(next.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next.transform, pp_ns.rule);
             }
             var next_4 = pp.test(pp.cols4, main);
             if (next_4 != null) {
                 var pp_ns = TestSideRay(next_4.transform);
-                Apply(next_4.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next_4.transform, pp_ns.rule);
             }
             var next_6 = pp.test(pp.cols6, main);
             if (next_6 != null) {
                 var pp_ns = TestSideRay(next_6.transform);
-                Apply(next_6.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next_6.transform, pp_ns.rule);
             }
             var next_8 = pp.test(pp.cols8, main);
             if (next_8 != null) {
                 var pp_ns = TestSideRay(next_8.transform);
-                Apply(next_8.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next_8.transform, pp_ns.rule);
             }
         }
 
     }
     /// <summary>
-    /// If no rule matches the target, nothing is erased. DestroyImmediate runs before the
-    /// neighbours are retested so their rays no longer hit the removed tile; a deferred Destroy
-    /// would still be hit this frame.
+    /// If no rule matches the target, nothing is erased, and a neighbour that matches none stays.
+    /// DestroyImmediate runs before the neighbours are retested so their rays no longer hit the
+    /// removed tile; a deferred Destroy would still be hit this frame.
     /// </summary>
     public virtual void TestRayEraser(Transform target) {
         var pp = TestSideRay(target);
@@ -164,22 +168,26 @@ public class CubeSet : MonoBehaviour {
             var next = pp.test(pp.cols2, main);
             if (next != null) {
                 var pp_ns = TestSideRay(next.transform);
-                Apply(next.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next.transform, pp_ns.rule);
             }
             var next_4 = pp.test(pp.cols4, main);
             if (next_4 != null) {
                 var pp_ns = TestSideRay(next_4.transform);
-                Apply(next_4.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next_4.transform, pp_ns.rule);
             }
             var next_6 = pp.test(pp.cols6, main);
             if (next_6 != null) {
                 var pp_ns = TestSideRay(next_6.transform);
-                Apply(next_6.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next_6.transform, pp_ns.rule);
             }
             var next_8 = pp.test(pp.cols8, main);
             if (next_8 != null) {
                 var pp_ns = TestSideRay(next_8.transform);
-                Apply(next_8.transform, pp_ns.rule);
+                if (pp_ns != null)
+                    Apply(next_8.transform, pp_ns.rule);
             }
         }
 
@@ -213,11 +221,12 @@ public class CubeSet : MonoBehaviour {
         return null;
     }
     /// <summary>
-    /// Replaces the target by the prefab folder/result, turned by rotation about y and mirrored on
-    /// x when IsFold; the new name keeps main so the neighbours' rays still count it.
+    /// Replaces the target by the prefab folder/result (result alone with no folder), turned by
+    /// rotation about y and mirrored on x when IsFold; the new name keeps main so the neighbours'
+    /// rays still count it.
     /// </summary>
     private void Apply(Transform target, CubeConfig cc) {
-        var prefab = Resources.Load<GameObject>(folder + "/" + cc.result);
+        var prefab = Resources.Load<GameObject>(folder == string.Empty ? cc.result : folder + "/" + cc.result);
         var go = Instantiate(prefab) as GameObject;
         go.name = main + " " + cc.result;
         go.transform.SetParent(target.parent, false);

@@ -49,11 +49,13 @@ public class Damagable : MonoBehaviour
 		MasterGame.Singleton.MainCamera.enabled = false;
 		UI.Singleton.MainUI.GetComponent<CanvasGroup> ().alpha = 0f;
 
-		// Switches to the death camera pose on the action camera; this needs the CollectPowerUp
-		// component even on the path where power_up was null.
-		power_up.SetCam (1);
-		power_up.actionCamera.enabled = true;
-		power_up.animator.SetTrigger ("DEAD");
+		// Switches to the death camera pose on the action camera, where there is a CollectPowerUp
+		// component.
+		if (power_up != null) {
+			power_up.SetCam (1);
+			power_up.actionCamera.enabled = true;
+			power_up.animator.SetTrigger ("DEAD");
+		}
 		MasterGame.Singleton.GameOver ();
 
 		// Plays are counted through encoded strings; Variable.Plus decodes both, adds, and

@@ -11,7 +11,7 @@ public class DrawGuideLine : MonoBehaviour {
 
         Gizmos.color = Color.red;
         foreach (var item in Positions) {
-            Gizmos.DrawSphere(item, .25f);
+            Gizmos.DrawSphere(item, Size);
         }
     }
 

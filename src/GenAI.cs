@@ -34,17 +34,19 @@ public class GenAI : MonoBehaviour {
         // Count between half the configured amount, at least 1, and the full amount, as a float; 6
         // gives 3 up to 6.
         float aiCount = Random.Range(Mathf.Max(1, MasterGame.GetAICount * 0.5f), MasterGame.GetAICount);
-        for (int i = 0; i < aiCount; i++)
+        for (int i = 0; i < aiCount && points.Count > 0; i++)
         {
             var go = Pool.GetItem("AI " + Random.Range(0, 3), string.Empty);
             int pick = Random.Range(0, points.Count);
             go.transform.position = points[pick] + this.transform.position;
             // Used points are removed so two opponents never share a spot.
             points.RemoveAt(pick);
-            // Spots within 12 units of the player are discarded and another is drawn; this needs
-            // enough points left.
+            // Spots within 12 units of the player are discarded and another is drawn; spawning
+            // stops when no point is left.
             while (Vector3.Distance(go.transform.position, MasterGame.Singleton.player.position) < 12)
             {
+                if (points.Count == 0)
+                    return;
                 pick = Random.Range(0, points.Count);
                 go.transform.position = points[pick] + this.transform.position;
                 points.RemoveAt(pick);

@@ -112,6 +112,11 @@ public class GenCoin : MonoBehaviour {
     {
         if (patterns == null || patterns.Count == 0)
             return;
+        // Start has not run outside play mode.
+        if (prefab == null)
+        {
+            prefab = Resources.Load<GameObject>("Collect Item/Coin");
+        }
         for (int i = 0; i < patterns.Count; i++)
         {
             var go = new GameObject(i.ToString());

@@ -33,8 +33,8 @@ public class GenPowerUp : MonoBehaviour {
             Debug.LogWarning(name + ": Don't have power up setup");
             return;
         }
-        // Each power-up consumes a point; more power-ups than points throws.
-        for (int i = 0; i < powerUpCount; i++)
+        // Each power-up consumes a point; spawning stops when no point is left.
+        for (int i = 0; i < powerUpCount && points.Count > 0; i++)
         {
             // One of "Power Up 1" to "Power Up 3"; the upper bound is exclusive.
             var go = Pool.GetItem("Power Up " + Random.Range(1, 4), string.Empty);

@@ -160,6 +160,9 @@ public class LunarFBLeaderboard : MonoBehaviour {
     /// <param name="result">Result from facebook.</param>
 	private void OnloadScoreComplete(FBResult result)
     {
+		// A reply that arrives after the panel closed is dropped; reopening loads again.
+		if (!gameObject.activeInHierarchy)
+			return;
 		// Rows are numbered in the order Facebook returns them; RankCount keeps counting across
 		// loads unless OnDisable resets it.
 		scoresList = Util.DeserializeScores(result.Text);

@@ -30,6 +30,7 @@ public class PlayerWalk : MonoBehaviour
 	private Vector3 target_position;
 
 	public float SwipeQueueTime = 0.3f;
+	private IEnumerator swipe_routine;
 
 	private CollectPowerUp power;
 
@@ -48,8 +49,11 @@ public class PlayerWalk : MonoBehaviour
 		curSwipe = swipe.GetLastSwipe;
 		if (curSwipe == SwipeController.Direction.Failed)
 			return;
-		StopCoroutine (swipe_update ());
-		StartCoroutine (swipe_update ());
+		// The running queue is stopped before a new one starts.
+		if (swipe_routine != null)
+			StopCoroutine (swipe_routine);
+		swipe_routine = swipe_update ();
+		StartCoroutine (swipe_routine);
 	}
 
 	void Update ()

@@ -29,15 +29,15 @@ public class Pool : MonoBehaviour {
 
         /// <summary>
         /// An object counts as free while inactive. The caller must activate it, or the next call
-        /// may return the same one. When the scan finds none free, a new instance is added and
-        /// returned.
+        /// may return the same one. When the scan of every object finds none free, a new instance
+        /// is added and returned.
         /// </summary>
         public GameObject GetGameObject() {
             int tmp = 0;
             do {
-                current = (current + 1) % pools.Count;
+                current = (current + 1) % Math.Max(1, pools.Count);
                 tmp++;
-                if (tmp == pools.Count) {
+                if (tmp > pools.Count) {
                     var go = Instantiate(prefab) as GameObject;
                     // Dropping the clone suffix keeps instance names equal to the pool key.
                     go.name = prefab.name;
@@ -102,7 +102,8 @@ public class Pool : MonoBehaviour {
     }
 
     /// <summary>
-    /// An unknown key loads folder/key from Resources, so key must equal the prefab's asset name.
+    /// An unknown key loads folder/key (key alone with no folder) from Resources, so key must equal
+    /// the prefab's asset name.
     /// </summary>
     public static GameObject GetItem(string key, string folder = "") {
         if (POOLs == null) {
@@ -110,7 +111,7 @@ public class Pool : MonoBehaviour {
         }
 
         if (!POOLs.ContainsKey(key)) {
-            CreatePool(Resources.Load<GameObject>(folder + "/" + key), 5);
+            CreatePool(Resources.Load<GameObject>(folder == string.Empty ? key : folder + "/" + key), 5);
         }
 
         GameObject go = POOLs[key].GetGameObject();

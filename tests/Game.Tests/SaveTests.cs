@@ -26,12 +26,18 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void TestSceneClearsTheSave()
+	public void TestSceneClearsTheSaveOnlyWithItsFlagSet()
 	{
 		string save = SaveFolder.With("high_score", 5);
 		string output = Game.Run("Test", "wait 0.1\nsave high_score", save: save);
 
 		Assert.Equal(0, Game.Saved(output, "high_score"));
 		Assert.DoesNotContain("Exception", output);
+
+		SaveFolder.With("high_score", 5);
+		Runner.Start("Test");
+		UnityEngine.GameObject.Find("Test").GetComponent<Test>().isDeletePlayerpref = false;
+		Runner.Execute("wait 0.1", TextWriter.Null);
+		Assert.Equal(5, DogGame.Get("high_score").DecInt());
 	}
 }
