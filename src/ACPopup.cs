@@ -45,7 +45,7 @@ public class ACPopup {
             }
         }
 
-        var o = GameObject.Instantiate(prefab) as GameObject;
+        var o = GameObject.Instantiate(prefab);
         o.transform.SetParent(root.transform, false);
         var item = o.GetComponent<AcPopupItem>();
         // Shows the oldest queued id first, then drops it from the queue.

@@ -55,7 +55,7 @@ public class CollectionScript : MonoBehaviour {
             if (!item.IsUnlocked)
                 continue;
 
-            var o = Instantiate(Prefab) as GameObject;
+            var o = Instantiate(Prefab);
             var item1 = o.GetComponent<CollectionItem>();
             // Set runs before parenting, and already clears the item's new flag.
             item1.Set(item);
@@ -84,7 +84,7 @@ public class CollectionScript : MonoBehaviour {
             if (item.IsUnlocked)
                 continue;
 
-            var o = Instantiate(LockPrefab) as GameObject;
+            var o = Instantiate(LockPrefab);
             var item1 = o.GetComponent<CollectionItem>();
             item1.SetLock(item, lockImage);
             o.transform.SetParent(Root, false);

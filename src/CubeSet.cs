@@ -227,7 +227,7 @@ public class CubeSet : MonoBehaviour {
     /// </summary>
     private void Apply(Transform target, CubeConfig cc) {
         var prefab = Resources.Load<GameObject>(folder == string.Empty ? cc.result : folder + "/" + cc.result);
-        var go = Instantiate(prefab) as GameObject;
+        var go = Instantiate(prefab);
         go.name = main + " " + cc.result;
         go.transform.SetParent(target.parent, false);
         go.transform.position = target.position;

@@ -122,7 +122,7 @@ public class GenCoin : MonoBehaviour {
             var go = new GameObject(i.ToString());
             for (int j = 0; j < patterns[i].positions.Count; j++)
             {
-                var obj = Instantiate(prefab) as GameObject;
+                var obj = Instantiate(prefab);
                 obj.name = prefab.name;
                 obj.transform.SetParent(go.transform, false);
                 obj.transform.position = patterns[i].positions[j];

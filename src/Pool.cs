@@ -38,7 +38,7 @@ public class Pool : MonoBehaviour {
                 current = (current + 1) % Math.Max(1, pools.Count);
                 tmp++;
                 if (tmp > pools.Count) {
-                    var go = Instantiate(prefab) as GameObject;
+                    var go = Instantiate(prefab);
                     // Dropping the clone suffix keeps instance names equal to the pool key.
                     go.name = prefab.name;
                     go.transform.SetParent(Pool.Parent, false);
@@ -53,7 +53,7 @@ public class Pool : MonoBehaviour {
 
         public void Add(int count) {
             for (int i = 0; i < count; i++) {
-                var go = Instantiate(prefab) as GameObject;
+                var go = Instantiate(prefab);
                 go.name = prefab.name;
                 go.transform.SetParent(Pool.Parent, false);
                 go.SetActive(false);

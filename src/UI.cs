@@ -37,7 +37,7 @@ public class UI : MonoBehaviour {
 		
 		// パウス画面と終了後の画面で表示するコレクション
 		int id = UnityEngine.Random.Range(0,CollectionDataBase.Singleton.data.Count) ;
-		temp = CollectionDataBase.Singleton.data[(int)id] ;
+		temp = CollectionDataBase.Singleton.data[id] ;
 		pauseCollection.Set(temp) ;
 		resultCollection.Set(temp) ;
 		// Resets the once-per-run pause flag so only the first qualifying pause of a run is
