@@ -39,10 +39,7 @@ public class ACPopup {
         {
             root = GameObject.Find("Achievement Popup Root");
             if (root == null)
-            {
-                var r = Resources.Load<GameObject>("Achievement Popup Root");
-                root = GameObject.Instantiate(r);
-            }
+                root = GameObject.Instantiate(Resources.Load<GameObject>("Achievement Popup Root"));
         }
 
         var o = GameObject.Instantiate(prefab);
@@ -50,7 +47,6 @@ public class ACPopup {
         var item = o.GetComponent<AcPopupItem>();
         // Shows the oldest queued id first, then drops it from the queue.
         item.Set(CollectionDataBase.GetItem(_list[0]));
-        item.Animate();
         item.StartCoroutine(item.Animate());
         _list.RemoveAt(0);
     }

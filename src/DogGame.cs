@@ -38,7 +38,6 @@ public static class DogGame
 		// An empty dictionary is treated as not loaded, so after Flush clears Data the next Get
 		// reloads from the file.
 		if (Data == null || Data.Count == 0) {
-			Data = new Dictionary<string, string> ();
 			Data = Load ();
 		}
 

@@ -16,8 +16,7 @@ public class FbLeaderObjNotLogin : MonoBehaviour {
 	/// Stored high score is encoded; DecInt turns it back into the number shown.
 	/// </summary>
 	public void OnEnable(){
-		string score = DogGame.Get("high_score");
-		scoreMe.text = score.DecInt().ToString();
+		scoreMe.text = DogGame.Get("high_score").DecInt().ToString();
 
 	}
 

@@ -35,11 +35,9 @@ public class NoticeImage : MonoBehaviour {
 	void OnEnable(){
 		if(image.sprite==null){
 			if(NewsManager.cur.textureADS!=null){
-				if(image.sprite==null){
-					NowLoadingText.SetActive(false);
-					image.sprite = Sprite.Create(NewsManager.cur.textureADS, new Rect(0.0f, 0.0f,NewsManager.cur.textureADS.width, NewsManager.cur.textureADS.height), new Vector2(0, 0));
-					NewsManager.cur.isAlreadyShow =true;
-				}
+				NowLoadingText.SetActive(false);
+				image.sprite = Sprite.Create(NewsManager.cur.textureADS, new Rect(0.0f, 0.0f,NewsManager.cur.textureADS.width, NewsManager.cur.textureADS.height), new Vector2(0, 0));
+				NewsManager.cur.isAlreadyShow =true;
 			}else{
 				isLoadingByRealtime=true;
 			}

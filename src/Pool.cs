@@ -114,8 +114,7 @@ public class Pool : MonoBehaviour {
             CreatePool(Resources.Load<GameObject>(folder == string.Empty ? key : folder + "/" + key), 5);
         }
 
-        GameObject go = POOLs[key].GetGameObject();
-        return go;
+        return POOLs[key].GetGameObject();
     }
 
     /// <summary>

@@ -91,8 +91,7 @@ public class UI : MonoBehaviour {
 	{
 		Time.timeScale = 0 ;
 		Result.SetActive(true) ;
-		ResultScript script = Result.GetComponent<ResultScript>() ;
-		script.Open() ;
+		Result.GetComponent<ResultScript>().Open() ;
 	}
 	/// <summary>
 	/// Shows an animated point label from the pool under the UI root at the given world position.
