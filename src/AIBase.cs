@@ -96,8 +96,7 @@ public class AIBase : MonoBehaviour {
 		transform.position = Vector3.Lerp(transform.position ,target_position ,0.1f) ;
 		if(GetDirection != Vector3.zero)
 		{
-			// 2<<2 is 8, the turn rate per second.
-			transform.rotation = Quaternion.Lerp(transform.rotation , Quaternion.LookRotation(GetDirection) , (2<<2)*Time.deltaTime) ;
+			transform.rotation = Quaternion.Lerp(transform.rotation , Quaternion.LookRotation(GetDirection) , 8*Time.deltaTime) ;
 		}
 	}
 	/// <summary>

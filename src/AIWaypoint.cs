@@ -41,7 +41,7 @@ public class AIWaypoint : AIBase {
 			nextIndex+=direction ;
 		}
 		transform.position = Vector3.MoveTowards(transform.position,waypoints[nextIndex], Speed*Time.deltaTime) ;
-		transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(waypoints[nextIndex]-transform.position) , (2<<2)*Time.deltaTime) ;
+		transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(waypoints[nextIndex]-transform.position) , 8*Time.deltaTime) ;
 	}
 	IEnumerator createWaypoint()
 	{
