@@ -113,7 +113,7 @@ public class CubeSet : MonoBehaviour {
         /// Returns the first hit whose collider name contains with. RaycastAll does not guarantee
         /// hit order.
         /// </summary>
-        public GameObject test(RaycastHit[] c, string with) {
+        public GameObject Find(RaycastHit[] c, string with) {
             foreach (var col in c) {
                 if (col.collider.name.Contains(with))
                     return col.collider.gameObject;
@@ -126,32 +126,32 @@ public class CubeSet : MonoBehaviour {
     /// include the target. Only direct neighbours are revisited; one that matches no rule stays.
     /// </summary>
     public virtual void TestRay(Transform target) {
-        var pp = TestSideRay(target);
-        if (pp != null) {
-            Apply(target, pp.rule);
-            var next = pp.test(pp.cols2, main);
+        var found = TestSideRay(target);
+        if (found != null) {
+            Apply(target, found.rule);
+            var next = found.Find(found.cols2, main);
             if (next != null) {
-                var pp_ns = TestSideRay(next.transform);
-                if (pp_ns != null)
-                    Apply(next.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next.transform);
+                if (nextFound != null)
+                    Apply(next.transform, nextFound.rule);
             }
-            var next_4 = pp.test(pp.cols4, main);
+            var next_4 = found.Find(found.cols4, main);
             if (next_4 != null) {
-                var pp_ns = TestSideRay(next_4.transform);
-                if (pp_ns != null)
-                    Apply(next_4.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next_4.transform);
+                if (nextFound != null)
+                    Apply(next_4.transform, nextFound.rule);
             }
-            var next_6 = pp.test(pp.cols6, main);
+            var next_6 = found.Find(found.cols6, main);
             if (next_6 != null) {
-                var pp_ns = TestSideRay(next_6.transform);
-                if (pp_ns != null)
-                    Apply(next_6.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next_6.transform);
+                if (nextFound != null)
+                    Apply(next_6.transform, nextFound.rule);
             }
-            var next_8 = pp.test(pp.cols8, main);
+            var next_8 = found.Find(found.cols8, main);
             if (next_8 != null) {
-                var pp_ns = TestSideRay(next_8.transform);
-                if (pp_ns != null)
-                    Apply(next_8.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next_8.transform);
+                if (nextFound != null)
+                    Apply(next_8.transform, nextFound.rule);
             }
         }
 
@@ -162,32 +162,32 @@ public class CubeSet : MonoBehaviour {
     /// removed tile; a deferred Destroy would still be hit this frame.
     /// </summary>
     public virtual void TestRayEraser(Transform target) {
-        var pp = TestSideRay(target);
-        if (pp != null) {
+        var found = TestSideRay(target);
+        if (found != null) {
             DestroyImmediate(target.gameObject);
-            var next = pp.test(pp.cols2, main);
+            var next = found.Find(found.cols2, main);
             if (next != null) {
-                var pp_ns = TestSideRay(next.transform);
-                if (pp_ns != null)
-                    Apply(next.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next.transform);
+                if (nextFound != null)
+                    Apply(next.transform, nextFound.rule);
             }
-            var next_4 = pp.test(pp.cols4, main);
+            var next_4 = found.Find(found.cols4, main);
             if (next_4 != null) {
-                var pp_ns = TestSideRay(next_4.transform);
-                if (pp_ns != null)
-                    Apply(next_4.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next_4.transform);
+                if (nextFound != null)
+                    Apply(next_4.transform, nextFound.rule);
             }
-            var next_6 = pp.test(pp.cols6, main);
+            var next_6 = found.Find(found.cols6, main);
             if (next_6 != null) {
-                var pp_ns = TestSideRay(next_6.transform);
-                if (pp_ns != null)
-                    Apply(next_6.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next_6.transform);
+                if (nextFound != null)
+                    Apply(next_6.transform, nextFound.rule);
             }
-            var next_8 = pp.test(pp.cols8, main);
+            var next_8 = found.Find(found.cols8, main);
             if (next_8 != null) {
-                var pp_ns = TestSideRay(next_8.transform);
-                if (pp_ns != null)
-                    Apply(next_8.transform, pp_ns.rule);
+                var nextFound = TestSideRay(next_8.transform);
+                if (nextFound != null)
+                    Apply(next_8.transform, nextFound.rule);
             }
         }
 
@@ -209,12 +209,12 @@ public class CubeSet : MonoBehaviour {
         Ray r_back = new Ray(target.position, Vector3.back);
         var c8 = Physics.RaycastAll(r_back, 1);
 
-        CubeConfig cc = new CubeConfig(this.main,c2, c4, c6, c8);
+        CubeConfig config = new CubeConfig(this.main,c2, c4, c6, c8);
 
         // Rule order matters: the first match wins.
-        foreach (var r_norm in rules) {
-            if (r_norm.Compare(cc)) {
-                return new Test_Return(r_norm, c2, c4, c6, c8);
+        foreach (var rule in rules) {
+            if (rule.Compare(config)) {
+                return new Test_Return(rule, c2, c4, c6, c8);
             }
         }
 
@@ -225,14 +225,14 @@ public class CubeSet : MonoBehaviour {
     /// rotation about y and mirrored on x when IsFold; the new name keeps main so the neighbours'
     /// rays still count it.
     /// </summary>
-    private void Apply(Transform target, CubeConfig cc) {
-        var prefab = Resources.Load<GameObject>(folder == string.Empty ? cc.result : folder + "/" + cc.result);
+    private void Apply(Transform target, CubeConfig rule) {
+        var prefab = Resources.Load<GameObject>(folder == string.Empty ? rule.result : folder + "/" + rule.result);
         var go = Instantiate(prefab);
-        go.name = main + " " + cc.result;
+        go.name = main + " " + rule.result;
         go.transform.SetParent(target.parent, false);
         go.transform.position = target.position;
-        go.transform.rotation = Quaternion.Euler(0, cc.rotation, 0);
-        if (cc.IsFold) {
+        go.transform.rotation = Quaternion.Euler(0, rule.rotation, 0);
+        if (rule.IsFold) {
             var scale = go.transform.localScale;
             scale.x = -scale.x;
             go.transform.localScale = scale;
