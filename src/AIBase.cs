@@ -146,14 +146,14 @@ public class AIBase : MonoBehaviour {
 					hit[i-1] = true ;
 				}
 			}
-			bool isConner = ConnerTest(hit) ;
+			bool isCorner = CornerTest(hit) ;
 		}
 	}
 	/// <summary>
 	/// hit holds forward, right, back, left. True for any tile with two adjacent roads or three or
 	/// four roads; straight runs and dead ends are false.
 	/// </summary>
-	public bool ConnerTest(bool[] hit)
+	public bool CornerTest(bool[] hit)
 	{
 		if(hit[0] && hit[1] && !hit[2] && !hit[3])
 		{

@@ -75,20 +75,20 @@ public class AIChase : AIBase {
 				// Charges only when the player lies mostly along one axis; a diagonal leaves the
 				// direction unchanged.
 				float limit = 0.75f ;
-				Vector3 temp = sense.GetDirection ;
-				if( temp.x < -limit && Mathf.Abs(temp.z) < limit )
+				Vector3 toPlayer = sense.GetDirection ;
+				if( toPlayer.x < -limit && Mathf.Abs(toPlayer.z) < limit )
 				{
 					current = Direction.Left ;
 				}
-				else if(temp.x > limit && Mathf.Abs(temp.z) < limit )
+				else if(toPlayer.x > limit && Mathf.Abs(toPlayer.z) < limit )
 				{
 					current = Direction.Right ;
 				}
-				else if(temp.z >  limit && Mathf.Abs(temp.x) < limit )
+				else if(toPlayer.z >  limit && Mathf.Abs(toPlayer.x) < limit )
 				{
 					current = Direction.Forward ;
 				}
-				else if(temp.z < -limit && Mathf.Abs(temp.x) < limit)
+				else if(toPlayer.z < -limit && Mathf.Abs(toPlayer.x) < limit)
 				{
 					current = Direction.Backward;
 				}

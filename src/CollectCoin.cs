@@ -71,11 +71,11 @@ public class CollectCoin : MonoBehaviour {
 			}
 		}  
 	}
-	public void AddPoint(int i , Vector3 position , string prefix = "" )
+	public void AddPoint(int point , Vector3 position , string prefix = "" )
 	{
-		Count += i;
-		UI.Singleton.AddPoint(i,position,prefix) ;
-		// The lifetime total always rises by 1 whatever value i has.
+		Count += point;
+		UI.Singleton.AddPoint(point,position,prefix) ;
+		// The lifetime total always rises by 1 whatever value point has.
 		DogGame.Set("total_coin",Variable.Plus(DogGame.Get("total_coin"),VariableExtension.Enc(1))) ;
 		int total = VariableExtension.DecInt(DogGame.Get("total_coin")) ;
 		for(int j = 0 ; j < total_count.Count ;j++)

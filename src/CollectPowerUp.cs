@@ -140,7 +140,7 @@ public class CollectPowerUp : MonoBehaviour
 			else if (other.name == "Power Up 3") {
 				// Kept so the mini-game coroutine can snap the player onto the pickup and return
 				// it to the pool afterwards.
-				temp = other.gameObject;
+				meditationPickup = other.gameObject;
 				StartCoroutine (UpdateMeditationMiniGame());
 			}
 		}
@@ -305,7 +305,7 @@ public class CollectPowerUp : MonoBehaviour
 	{
 		_walk.Pause ();
 		UI.Singleton.MainUI.GetComponent<CanvasGroup> ().alpha = 0f;
-		transform.position = new Vector3 (temp.transform.position.x, transform.position.y, temp.transform.position.z);
+		transform.position = new Vector3 (meditationPickup.transform.position.x, transform.position.y, meditationPickup.transform.position.z);
 		actionCamera.enabled = true;
 		ActivityTitleScript.Singleton.Open(2);
 		animator.updateMode = AnimatorUpdateMode.UnscaledTime;
@@ -337,9 +337,9 @@ public class CollectPowerUp : MonoBehaviour
 
 		// The pickup is removed from the ground tracker before being pooled so it is not removed
 		// again later.
-		temp.GetComponent<PlayFx> ().Play ();
-		GroundDestroyer.Remove (temp);
-		Pool.DestroyPoolObject (temp);
+		meditationPickup.GetComponent<PlayFx> ().Play ();
+		GroundDestroyer.Remove (meditationPickup);
+		Pool.DestroyPoolObject (meditationPickup);
 		Bomb ();
 
 		//COLLECTION==========================
@@ -379,6 +379,6 @@ public class CollectPowerUp : MonoBehaviour
 	private List<int> id1, count1;
 	private List<int> id2, count2;
 
-	GameObject temp;
+	GameObject meditationPickup;
 	//===================================================================================================================
 }

@@ -56,11 +56,11 @@ public class CollectionScript : MonoBehaviour {
                 continue;
 
             var o = Instantiate(Prefab);
-            var item1 = o.GetComponent<CollectionItem>();
+            var cell = o.GetComponent<CollectionItem>();
             // Set runs before parenting, and already clears the item's new flag.
-            item1.Set(item);
+            cell.Set(item);
             o.transform.SetParent(Root, false);
-            instanced.Add(item1);
+            instanced.Add(cell);
         }
     }
 
@@ -85,10 +85,10 @@ public class CollectionScript : MonoBehaviour {
                 continue;
 
             var o = Instantiate(LockPrefab);
-            var item1 = o.GetComponent<CollectionItem>();
-            item1.SetLock(item, lockImage);
+            var cell = o.GetComponent<CollectionItem>();
+            cell.SetLock(item, lockImage);
             o.transform.SetParent(Root, false);
-            instanced.Add(item1);
+            instanced.Add(cell);
         }
     }
 

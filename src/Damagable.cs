@@ -29,14 +29,14 @@ public class Damagable : MonoBehaviour
 					Pool.DestroyPoolObject (other.gameObject);
 					other.GetComponent<PlayFxOnDead> ().Play (true);
 					coin.AddPoint (3, other.transform.position, other.GetComponent<PrefixData>().Prefix);
-					DoCollection1 (other.name);
+					DoKillCollection (other.name);
 				} else if (power_up.state == CollectPowerUp.State.None) {
 					GameOver ();
-					DoCollection0 ();
+					DoDeathCollection ();
 				}
 			} else {
 				GameOver ();
-				DoCollection0 ();
+				DoDeathCollection ();
 			}
 
 		}
@@ -84,7 +84,7 @@ public class Damagable : MonoBehaviour
 		}
 	}
 
-	void DoCollection0 ()
+	void DoDeathCollection ()
 	{		
 		DogGame.Set ("dead_by_monster", Variable.Plus (DogGame.Get ("dead_by_monster"), 1.Enc ()));
 
@@ -111,7 +111,7 @@ public class Damagable : MonoBehaviour
 		}
 	}
 
-	void DoCollection1 (string mob_name)
+	void DoKillCollection (string mob_name)
 	{
 		// Spaces are stripped so names like "AI 0" map to the same save key and branch.
 		mob_name = mob_name.RemoveSpace ();

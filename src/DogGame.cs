@@ -53,22 +53,22 @@ public static class DogGame
 
 	public static Dictionary<string, string> Load ()
 	{
-		string dir = Application.persistentDataPath + "/file.dat";
+		string path = Application.persistentDataPath + "/file.dat";
 
 		//if it's not exist, then create new one with name = 'file.dat'; length = 0;
-		if (!File.Exists (dir)) {
-			CreateFile (dir);
+		if (!File.Exists (path)) {
+			CreateFile (path);
 		}
 
-		FileStream fs = new FileStream (dir, FileMode.OpenOrCreate);
-		BinaryReader bw = new BinaryReader (fs);
+		FileStream fs = new FileStream (path, FileMode.OpenOrCreate);
+		BinaryReader br = new BinaryReader (fs);
 		if (Data == null) {
 			Data = new Dictionary<string, string> ();
 		}
 		Dictionary<string, string> loaded = new Dictionary<string, string> ();
-		int length = bw.ReadInt32 ();
+		int length = br.ReadInt32 ();
 		for (int i = 0; i < length; i++) {
-			string t = bw.ReadString ();
+			string t = br.ReadString ();
 			//take the first 3 character of t. Length is converted from name;
 			int key_length = int.Parse (t.Substring (0, 3).NameToString ());
 
@@ -87,15 +87,15 @@ public static class DogGame
 
 
 		//release memory
-		bw.Close ();
+		br.Close ();
 		fs.Close ();
 
 		return loaded;
 	}
 
-	private static void CreateFile (string dir)
+	private static void CreateFile (string path)
 	{
-		FileStream fs = new FileStream (dir, FileMode.Create);
+		FileStream fs = new FileStream (path, FileMode.Create);
 		BinaryWriter bw = new BinaryWriter (fs);
 
 		bw.Write (0);

@@ -88,22 +88,22 @@ public class GenCoin : MonoBehaviour {
     {
         patterns = new List<CoinPattern>();
         int pick = 0;
-        var min = GameObject.Find(pick.ToString());
-        while (min != null)
+        var group = GameObject.Find(pick.ToString());
+        while (group != null)
         {
-            int child = min.transform.childCount;
+            int child = group.transform.childCount;
             var coins = new GameObject[child];
             for (int i = 0; i < child; i++)
             {
                 // Child world positions are stored, so the group should sit at the origin for
                 // these to be offsets.
-                coins[i] = min.transform.GetChild(i).gameObject;
+                coins[i] = group.transform.GetChild(i).gameObject;
             }
             var p = new CoinPattern(coins);
             patterns.Add(p);
-            DestroyImmediate(min);
+            DestroyImmediate(group);
             pick++;
-            min = GameObject.Find(pick.ToString());
+            group = GameObject.Find(pick.ToString());
         }
     }
 

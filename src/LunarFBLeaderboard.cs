@@ -12,7 +12,7 @@ public class LunarFBLeaderboard : MonoBehaviour {
     /// <summary>
     /// Check whether the user is authenticated
     /// </summary>
-	private static bool IsAuntificated = false;
+	private static bool IsAuthenticated = false;
     /// <summary>
     /// Check when the load score complete
     /// </summary>
@@ -79,7 +79,7 @@ public class LunarFBLeaderboard : MonoBehaviour {
 	public void Logout()
     {
 
-		IsAuntificated = false;
+		IsAuthenticated = false;
 		SA_Singleton<SPFacebook>.instance.Logout();
 		
     }
@@ -96,7 +96,7 @@ public class LunarFBLeaderboard : MonoBehaviour {
 			UnityEngine.Debug.Log("Login Completed");
 
 			UnityEngine.Debug.Log(result);
-			IsAuntificated = true;
+			IsAuthenticated = true;
 
 			facebookNotLoginContent.SetActive(false);
             
@@ -127,7 +127,7 @@ public class LunarFBLeaderboard : MonoBehaviour {
 		if (SA_Singleton<SPFacebook>.instance.IsLoggedIn)
 		{
 			
-			IsAuntificated = true;
+			IsAuthenticated = true;
 			facebookNotLoginContent.SetActive(false);
 			LoadScore();
 

@@ -33,11 +33,11 @@ public class Pool : MonoBehaviour {
         /// is added and returned.
         /// </summary>
         public GameObject GetGameObject() {
-            int tmp = 0;
+            int scanned = 0;
             do {
                 current = (current + 1) % Math.Max(1, pools.Count);
-                tmp++;
-                if (tmp > pools.Count) {
+                scanned++;
+                if (scanned > pools.Count) {
                     var go = Instantiate(prefab);
                     // Dropping the clone suffix keeps instance names equal to the pool key.
                     go.name = prefab.name;

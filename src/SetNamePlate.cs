@@ -17,9 +17,9 @@ public class SetNamePlate : MonoBehaviour {
 		}
 		// The plate is fetched from the pool and parented under the UI root each time this object
 		// is enabled, so re-enabling shows a fresh plate.
-		NamePlateScript tmp = Pool.GetItem("NamePlate",string.Empty).GetComponent<NamePlateScript>() ;
-		tmp.SetTarget(target,setName) ;
-		tmp.transform.SetParent(UI.Singleton.root,false) ;
-		tmp.gameObject.SetActive(true) ;
+		NamePlateScript plate = Pool.GetItem("NamePlate",string.Empty).GetComponent<NamePlateScript>() ;
+		plate.SetTarget(target,setName) ;
+		plate.transform.SetParent(UI.Singleton.root,false) ;
+		plate.gameObject.SetActive(true) ;
 	}
 }

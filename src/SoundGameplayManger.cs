@@ -15,11 +15,11 @@ public class SoundGameplayManger : MonoBehaviour {
 	void Start () {
 		audioListenerTranform = FindObjectOfType<AudioListener>().transform ;
 		// Both music sources share the saved BGM volume; 0.7 is used when no setting is stored.
-		float tmp = VariableExtension.DecFloat(DogGame.Get("BGM_Volume",VariableExtension.Enc(0.7f))) ;
-		BGMGamplay.volume = tmp ;
-		BGMPower.volume = tmp ;
-		tmp = VariableExtension.DecFloat(DogGame.Get("FX_Volume",VariableExtension.Enc(0.7f))) ;
-		getGood.volume = tmp ;
+		float volume = VariableExtension.DecFloat(DogGame.Get("BGM_Volume",VariableExtension.Enc(0.7f))) ;
+		BGMGamplay.volume = volume ;
+		BGMPower.volume = volume ;
+		volume = VariableExtension.DecFloat(DogGame.Get("FX_Volume",VariableExtension.Enc(0.7f))) ;
+		getGood.volume = volume ;
 	}
 	/// <summary>
 	/// Swaps the gameplay music for the power music; PowerOff reverses it.

@@ -13,7 +13,7 @@ public class UI : MonoBehaviour {
 	
 	public col_struct pauseCollection ;
 	public col_struct resultCollection ;
-	CollectionItemData temp ;
+	CollectionItemData shownItem ;
 	[Serializable]
 	public class col_struct
 	{
@@ -37,9 +37,9 @@ public class UI : MonoBehaviour {
 		
 		// パウス画面と終了後の画面で表示するコレクション
 		int id = UnityEngine.Random.Range(0,CollectionDataBase.Singleton.data.Count) ;
-		temp = CollectionDataBase.Singleton.data[id] ;
-		pauseCollection.Set(temp) ;
-		resultCollection.Set(temp) ;
+		shownItem = CollectionDataBase.Singleton.data[id] ;
+		pauseCollection.Set(shownItem) ;
+		resultCollection.Set(shownItem) ;
 		// Resets the once-per-run pause flag so only the first qualifying pause of a run is
 		// counted.
 		DogGame.Set("FirstPause",VariableExtension.Enc(0)) ;

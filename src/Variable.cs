@@ -50,7 +50,7 @@ public static class VariableExtension
 			// The last character is the key digit that chose the substitution alphabet; the rest
 			// holds the decimal digits, least significant first.
 			int key = int.Parse (var.Substring (var.Length - 1));
-			char[] test = var.Substring (0, var.Length - 1).ToCharArray ();
+			char[] digits = var.Substring (0, var.Length - 1).ToCharArray ();
 			int value = 0;
 
 			//int random_strength
@@ -65,10 +65,10 @@ public static class VariableExtension
 				random_strength = 3;
 
 			char[] chars = Variable.Singleton.keys[random_strength].name.ToCharArray();
-			for (int i = 0; i < test.Length; i++) {
+			for (int i = 0; i < digits.Length; i++) {
 				// A character missing from the alphabet adds -100 per place value, so corrupted
 				// data decodes to a wrong number rather than throwing.
-				value += Convert (chars, test [i]) * (int)Mathf.Pow (10, i);
+				value += Convert (chars, digits [i]) * (int)Mathf.Pow (10, i);
 			}
 			return value;
 		} catch (System.Exception) {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class WaterScript : MonoBehaviour {
 
 
-		private Vector3 temp;
+		private Vector3 origin;
 		private float offset;
 
 
@@ -11,15 +11,15 @@ public class WaterScript : MonoBehaviour {
 		private float Amplitude = 0.1f;
 
 		void OnEnable() {
-			temp = transform.position;
+			origin = transform.position;
 			
 			// Random phase so nearby objects bob out of step; sine period is 2π/Speed ≈ 3.14 s.
 			offset = Random.Range (0f, 100f);
 		}
 		
 		void Update() {
-			// Absolute offset from temp, so position never drifts; height stays within ±Amplitude.
-			transform.position = temp + Vector3.up * Mathf.Sin (Time.time * Speed + offset) * Amplitude;
+			// Absolute offset from origin, so position never drifts; height stays within ±Amplitude.
+			transform.position = origin + Vector3.up * Mathf.Sin (Time.time * Speed + offset) * Amplitude;
 		}
 
 }
