@@ -15,9 +15,9 @@ public class AutoAnimator : MonoBehaviour {
 	{
 		// Squared distance over the fixed step, not true speed; e.g. 0.1 units in a 0.02 s step
 		// gives 0.5.
-		float temp = (transform.position - prev_position).sqrMagnitude/Time.fixedDeltaTime ;
+		float speed = (transform.position - prev_position).sqrMagnitude/Time.fixedDeltaTime ;
 		// Damped over 0.15 s to avoid animation flicker.
-		anim.SetFloat("SPEED",temp,0.15f,Time.fixedDeltaTime);
+		anim.SetFloat("SPEED",speed,0.15f,Time.fixedDeltaTime);
 		prev_position = transform.position ;
 	}
 }

@@ -36,14 +36,14 @@ public class CollectionDataBase : ScriptableObject
 
     public void TestCollection()
     {
-        int l = 0;
+        int unlocked = 0;
         foreach (var item in data)
         {
             if (item.IsUnlocked)
-                l++;
+                unlocked++;
         }
         // Grants item 98584 when exactly 50 items are unlocked.
-        if (l == 50 && !GetItem(98584).IsUnlocked)
+        if (unlocked == 50 && !GetItem(98584).IsUnlocked)
         {
             ACPopup.Add(98584);
         }

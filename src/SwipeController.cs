@@ -110,7 +110,7 @@ public class SwipeController : MonoBehaviour
         Backward,
         Left,
     }
-    public Dictionary<int, SwipeData> Ts;
+    public Dictionary<int, SwipeData> swipes;
     public float swipeTime = 0.3f;
     [Range(1,10)]
     public int Sensitive = 1;
@@ -170,7 +170,7 @@ public class SwipeController : MonoBehaviour
         // Settings are copied once, so later Inspector changes do not apply to swipes.
         SwipeData.SWIPE_TIME = swipeTime;
         SwipeData.SWIPE_DISTANCE = SWIPE_DISTANCE;
-        Ts = new Dictionary<int, SwipeData>();
+        swipes = new Dictionary<int, SwipeData>();
     }
 
     void Update()
@@ -180,18 +180,18 @@ public class SwipeController : MonoBehaviour
             if (item.phase == TouchPhase.Began)
             {
                 // Add throws if a finger id began twice without ending.
-                Ts.Add(item.fingerId, new SwipeData(item));
+                swipes.Add(item.fingerId, new SwipeData(item));
             }
             else if(item.phase == TouchPhase.Moved)
             {
-                Ts[item.fingerId].UpdateMove(item);
+                swipes[item.fingerId].UpdateMove(item);
             }
             
             else if (item.phase == TouchPhase.Ended || item.phase == TouchPhase.Canceled)
             {
-                var result = Ts[item.fingerId].End(item);
+                var result = swipes[item.fingerId].End(item);
                 // Removed right after ending so the finger id can be reused by the next touch.
-                Ts.Remove(item.fingerId);
+                swipes.Remove(item.fingerId);
                 AddQueue(result);
                 Debug.Log(result);
             }
